@@ -122,6 +122,10 @@ public class Menu : MonoBehaviour
                 {
                     but.gameObject.GetComponent<Button>().interactable = false; // Отключение кнопки 
                 }
+                else
+                {
+                    but.gameObject.GetComponent<Button>().interactable = true; // Включение кнопки
+                }
 
             }
         }

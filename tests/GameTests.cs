@@ -91,6 +91,10 @@ public class GameTests
         Assert.True(Program.FindButton("1").interactable);
         Assert.False(Program.FindButton("2").interactable);
         Assert.False(Program.Command("click 2"));
+        Do("d");
+        Assert.True(Program.FindButton("2").interactable);
+        Do("a");
+        Assert.False(Program.FindButton("2").interactable);
         Assert.Null(Program.FindButton("ChangeLeft"));
         Do("click ChangeRight", "click ChangeRight", "click ChangeRight");
         Assert.Null(Program.FindButton("1"));
