@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>
-/// Main menu: Window 0 is the main buttons, 1 level selection, 2 settings; k is the shown page of
+/// Main menu: Window 0 is the main buttons, 1 level selection, 2 settings; Page is the shown page of
 /// level buttons.
 /// </summary>
 public class Menu : MonoBehaviour
@@ -17,10 +17,10 @@ public class Menu : MonoBehaviour
     public static bool SoundG = true;
     int Window;
     /// <summary>
-    /// LevelN is reused as scratch for parsed level numbers; k indexes Levels and must stay within
+    /// LevelN is reused as scratch for parsed level numbers; Page indexes Levels and must stay within
     /// 0..Levels.Length-1.
     /// </summary>
-    int LevelN, k;
+    int LevelN, Page;
     // Переменная языка
     string Language;
 
@@ -105,13 +105,13 @@ public class Menu : MonoBehaviour
         }
 
         #region Если в уровнях есть Картинки соответвующие Уровням
-        // Each page holds buttons named by global level number, 5 per page: page k=1 holds
+        // Each page holds buttons named by global level number, 5 per page: page 1 holds
         // "6".."10".
-        for (int y = 1; y <= Levels[k].transform.childCount; y++) // Проверка на существование уровней больше 5
+        for (int y = 1; y <= Levels[Page].transform.childCount; y++) // Проверка на существование уровней больше 5
         {
-            if (Levels[k].transform.Find((y + k * 5).ToString()) != null) // Если есть Обьекты Управляемые Как Кнопки
+            if (Levels[Page].transform.Find((y + Page * 5).ToString()) != null) // Если есть Обьекты Управляемые Как Кнопки
             {
-                Transform but = Levels[k].transform.Find((y + k * 5).ToString()); // Поиск по имени Обьекта
+                Transform but = Levels[Page].transform.Find((y + Page * 5).ToString()); // Поиск по имени Обьекта
                 // Progress is reloaded for each button so Controller.Levels reflects the saved
                 // value before the lock check.
                 Player.GetComponent<SaveLoad>().Load(); // Вызов Загрузки Файла
@@ -134,19 +134,19 @@ public class Menu : MonoBehaviour
         #region Выключение или Включение стрелочек для смены Уровней
         // The right arrow shows only in level selection and when a further page exists; left only
         // past page 0.
-        if (Levels.Length <= k + 1 || Window != 1)
+        if (Levels.Length <= Page + 1 || Window != 1)
         {
             ChangeRight.gameObject.SetActive(false);
         }
-        if (Levels.Length > k + 1 && Window == 1)
+        if (Levels.Length > Page + 1 && Window == 1)
         {
             ChangeRight.gameObject.SetActive(true);
         }
-        if (k > 0)
+        if (Page > 0)
         {
             ChangeLeft.gameObject.SetActive(true);
         }
-        if (k <= 0 || Window != 1)
+        if (Page <= 0 || Window != 1)
         {
             ChangeLeft.gameObject.SetActive(false);
         }
@@ -170,7 +170,7 @@ public class Menu : MonoBehaviour
     public void SelectLevel()
     {
         Window = 1;
-        Levels[k].gameObject.SetActive(true);
+        Levels[Page].gameObject.SetActive(true);
     }
 
     /// <summary>
@@ -198,14 +198,14 @@ public class Menu : MonoBehaviour
     }
     public void ChangeLevelsRight()
     {
-        k++; // Переключение Уровней
+        Page++; // Переключение Уровней
 
         // The new page is activated before the others are switched off.
-        Levels[k].SetActive(true); // Активация выбранного Уровня
+        Levels[Page].SetActive(true); // Активация выбранного Уровня
 
         for (int x = 0; x < Levels.Length; x++)
         {
-            if (k != x) // Если уровень Неправильный выключить
+            if (Page != x) // Если уровень Неправильный выключить
             {
                 Levels[x].gameObject.SetActive(false);
             }
@@ -214,13 +214,13 @@ public class Menu : MonoBehaviour
     }
     public void ChangeLevelsLeft()
     {
-        k--; // Переключение Уровней
+        Page--; // Переключение Уровней
 
-        Levels[k].SetActive(true); // Активация выбранного Уровня
+        Levels[Page].SetActive(true); // Активация выбранного Уровня
 
         for (int x = 0; x < Levels.Length; x++)
         {
-            if (k != x) // Если уровень Неправильный выключить
+            if (Page != x) // Если уровень Неправильный выключить
             {
                 Levels[x].gameObject.SetActive(false);
             }
