@@ -22,7 +22,7 @@ public class UserInterface : MonoBehaviour
     void Start()
     {
         #region Присвоение Обьектам
-        ButtonTS();
+        FindButtons();
         #endregion
 
         #region Установлениее переменных
@@ -91,7 +91,7 @@ public class UserInterface : MonoBehaviour
     #endregion
 
     #region Методы
-    void ButtonTS()
+    void FindButtons()
     {
         #region Обьекты по Которым нужно присвоить действия
         Reset = GameObject.Find("Reset");
