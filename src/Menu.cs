@@ -31,13 +31,13 @@ public class Menu : MonoBehaviour
         Language = PlayerPrefs.GetString("Language"); // Определение языка игры сохраненного в ПК игрока
 
         #region Присвоение Кнопкам 
-        Select.GetComponent<Button>().onClick.AddListener(() => SelectLevel()); // Выборт Уровня
-        Settings.GetComponent<Button>().onClick.AddListener(() => SettingsGame()); // Настройки Игры
-        Quit.GetComponent<Button>().onClick.AddListener(() => QuitGame()); // Квит Игры
+        Select.onClick.AddListener(() => SelectLevel()); // Выборт Уровня
+        Settings.onClick.AddListener(() => SettingsGame()); // Настройки Игры
+        Quit.onClick.AddListener(() => QuitGame()); // Квит Игры
 
-        Back.GetComponent<Button>().onClick.AddListener(() => BackMenu()); // Назад
-        ChangeRight.GetComponent<Button>().onClick.AddListener(() => ChangeLevelsRight()); // Смена выбора картинки уровня Вправо
-        ChangeLeft.GetComponent<Button>().onClick.AddListener(() => ChangeLevelsLeft()); // Смена выбора картинки уровня Влево
+        Back.onClick.AddListener(() => BackMenu()); // Назад
+        ChangeRight.onClick.AddListener(() => ChangeLevelsRight()); // Смена выбора картинки уровня Вправо
+        ChangeLeft.onClick.AddListener(() => ChangeLevelsLeft()); // Смена выбора картинки уровня Влево
         #endregion
     }
 
@@ -82,7 +82,7 @@ public class Menu : MonoBehaviour
 
             Back.gameObject.SetActive(false);
 
-            LanguageS.gameObject.SetActive(false);
+            LanguageS.SetActive(false);
             for (int x = 0; x < Levels.Length; x++)
             {
                 Levels[x].SetActive(false);
@@ -170,7 +170,7 @@ public class Menu : MonoBehaviour
     public void SelectLevel()
     {
         Window = 1;
-        Levels[Page].gameObject.SetActive(true);
+        Levels[Page].SetActive(true);
     }
 
     /// <summary>
@@ -207,7 +207,7 @@ public class Menu : MonoBehaviour
         {
             if (Page != x) // Если уровень Неправильный выключить
             {
-                Levels[x].gameObject.SetActive(false);
+                Levels[x].SetActive(false);
             }
         }
 
@@ -222,7 +222,7 @@ public class Menu : MonoBehaviour
         {
             if (Page != x) // Если уровень Неправильный выключить
             {
-                Levels[x].gameObject.SetActive(false);
+                Levels[x].SetActive(false);
             }
         }
     }
@@ -230,7 +230,7 @@ public class Menu : MonoBehaviour
     {
         Window = 2;
 
-        LanguageS.gameObject.SetActive(true);
+        LanguageS.SetActive(true);
     }
     public void ChooseLanguage(Button L)
     {

@@ -82,7 +82,7 @@ public class UserInterface : MonoBehaviour
         {
             if (i == 1)
             {
-                StartLevel.gameObject.SetActive(false);
+                StartLevel.SetActive(false);
             }
             yield return new WaitForSeconds(1.5f);
             i++;
