@@ -118,8 +118,7 @@ public class Controller : MonoBehaviour
         if (Vector2.Distance(transform.position, End.transform.position) < 0.1f) // Определения направления куда идти дальше
         {
 
-            Scene scene = SceneManager.GetActiveScene(); // Информация в уровне 
-            string level = scene.name;  // Определение имени текущего уровня
+            string level = SceneManager.GetActiveScene().name;  // Определение имени текущего уровня
 
             int k;
             // Scene names are level numbers; a non-numeric name parses to 0.

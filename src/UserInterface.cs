@@ -61,9 +61,7 @@ public class UserInterface : MonoBehaviour
         #endregion
 
         #region Загрузка уровня при нажатии на Обьект
-        Scene scene = SceneManager.GetActiveScene(); // Присвоение имени текущего уровня
-        string level = scene.name; // Получить имя уровня 
-        SceneManager.LoadScene(level); // Загрузить уровень
+        SceneManager.LoadScene(SceneManager.GetActiveScene().name); // Загрузить уровень
         #endregion
     }
     public void QuitLevel()
