@@ -86,7 +86,7 @@ public class EasyEnemy : MonoBehaviour
         {
             // Environment tiles under the enemy turn dark red (0.5, 0, 0) and get the wall colour
             // back on exit.
-            col.gameObject.GetComponent<SpriteRenderer>().color = new Vector4(1f / 2, 0, 0, 1);
+            col.gameObject.GetComponent<SpriteRenderer>().color = new Vector4(0.5f, 0, 0, 1);
         }
     }
     private void OnTriggerExit2D(Collider2D col)
